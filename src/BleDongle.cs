@@ -1149,7 +1149,7 @@ namespace FentaNo
         /// negotiated MTU. The parse methods of Convert throw on bad input, and nothing here
         /// catches that. An unhandled format leaves sendArray null.
         /// </summary>
-        public static CyApiErr WriteCharacteristic(ushort handle, CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES format, string value, byte[] byteArray)
+        public static CyApiErr WriteCharacteristic(ushort handle, CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES format, string value, byte[] byteArray = null)
         {
             CyApiErr result = CyApiErr.OK;
             if (peerConnectionInfo.Paired && !dongleConnectionInfo.Scanning)
@@ -1812,7 +1812,7 @@ namespace FentaNo
                     }
                     else if (bootLoaderResponseInfo.Checksum != BootLoaderCalculateChecksum(bootLoaderResponseInfo))
                         result = new CyApiErr(FentaNo.Properties.Resources.error_ChecksumError);
-                    else if (bootLoaderResponseInfo.CommandResult != CyEnumDefenitions.BLE_BOOTLOADER_COMMANDS_RESULTS.BOOTLOADER_CMD_SUCCESS)
+                    else if (bootLoaderResponseInfo.CommandResult != CyEnumDefenitions.BLE_BOOTLOADER_COMMANDS_RESULTS.BOOTLOADER_SUCCESS)
                         result = new CyApiErr(bootLoaderResponseInfo.CommandResult.ToString());
                     else
                         responseData = bootLoaderResponseInfo.Data;

@@ -3,7 +3,7 @@ using System.Security.AccessControl;
 namespace FentaNo
 {
     //namespace enumerations
-    public class CyEnumDefenitions
+    public partial class CyEnumDefenitions
     {
         /// <summary>
         /// These values are AD type bytes, not ordinal positions. The list is not in numeric order

@@ -294,6 +294,30 @@ namespace FentaNo
             /// and show the value.
             /// </summary>
             public BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES FORMAT;
+
+            /// <summary>
+            /// The description descriptor sits one handle above the value, as for the bootloader
+            /// characteristic. SRV is left 0 only by an empty entry, which ends a table.
+            /// </summary>
+            public CTxxxxxx_DATA_HANDLE_STRUCT(ushort handle, DATA_FORMAT format, string description)
+            {
+                VISIBLE = true;
+                SRV = 1;
+                DECL = (ushort)(handle - 1);
+                CHAR = handle;
+                CHARLONG = false;
+                DESC = (ushort)(handle + 1);
+                DESCLONG = false;
+                FORMAT = (BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES)format;
+            }
+        }
+
+        /// <summary>
+        /// Value formats of the handle tables; FValue is a one-byte unsigned value.
+        /// </summary>
+        public enum DATA_FORMAT
+        {
+            FValue = (int)BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
         }
     }
 }

@@ -271,4 +271,66 @@ namespace FentaNo
                                                     Resources.CT868OWR_CY8C4127LQI_BL483_HW1_5x_BL1_4_0.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
                                                     Resources.CT868OWR_CY8C4247LQI_BL473_HW1_5x_BL1_4_0.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)};
     }
+    /// <summary>
+    /// Beacon images for bootloader 2.0.1, in the three-variant order of the CTBCNDOS family.
+    /// </summary>
+    class FirmwareCTBEACON
+    {
+        public static byte[] BOOTLOADER_KEY = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+
+        public static string CTBEACON_V201_latest_version = "1.0.12";
+        public static List<string[]> CTBEACON_V201_latest_data = new List<string[]>{
+                    Resources.CTBEACON_CY8C4127LQI_BL473_HW1_3_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
+                    Resources.CTBEACON_CY8C4127LQI_BL483_HW1_3_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
+                    Resources.CTBEACON_CY8C4247LQI_BL473_HW1_3_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)};
+    }
+    class FirmwareINBEACON
+    {
+        public static byte[] BOOTLOADER_KEY = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+
+        public static string INBEACON_V201_latest_version = "1.0.12";
+        public static List<string[]> INBEACON_V201_latest_data = new List<string[]>{
+                    Resources.INBEACON_CY8C4127LQI_BL473_HW1_3_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
+                    Resources.INBEACON_CY8C4127LQI_BL483_HW1_3_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
+                    Resources.INBEACON_CY8C4247LQI_BL473_HW1_3_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)};
+    }
+    /// <summary>
+    /// Door manager images for bootloader 2.0.1; the INDRMNGR family sends this key too.
+    /// </summary>
+    class FirmwareCTDRMNGR
+    {
+        public static byte[] BOOTLOADER_KEY = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+
+        public static string CTDRMNGR_V201_latest_version = "1.0.6";
+        public static List<string[]> CTDRMNGR_V201_latest_data = new List<string[]>{
+                    Resources.CTDOS_DOORMANAGER_CY8C4127LQI_BL473_HW1_2_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
+                    Resources.CTDOS_DOORMANAGER_CY8C4127LQI_BL483_HW1_2_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
+                    Resources.CTDOS_DOORMANAGER_CY8C4247LQI_BL473_HW1_2_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)};
+    }
+    class FirmwareINDRMNGR
+    {
+        public static string INDRMNGR_V201_latest_version = "1.0.6";
+        public static List<string[]> INDRMNGR_V201_latest_data = new List<string[]>{
+                    Resources.INDOS_DOORMANAGER_CY8C4127LQI_BL473_HW1_2_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
+                    Resources.INDOS_DOORMANAGER_CY8C4127LQI_BL483_HW1_2_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
+                    Resources.INDOS_DOORMANAGER_CY8C4247LQI_BL473_HW1_2_0_BL2_0_1.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)};
+    }
+    /// <summary>
+    /// CTDOS family at bootloader 1.3.0; CTDOS000 devices get the receiver/repeater image.
+    /// </summary>
+    class FirmwareCTDOS
+    {
+        public static string CTDOS_V130_latest_version = "1.3.7";
+        public static List<string[]> CTRECWRP_V130_latest_data = new List<string[]>{
+                    Resources.CTDOS_RECEIVER_WRP_CY8C4127LQI_BL473_HW1_2_0_BL1_3_0.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
+                    Resources.CTDOS_RECEIVER_WRP_CY8C4127LQI_BL483_HW1_2_0_BL1_3_0.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries),
+                    Resources.CTDOS_RECEIVER_WRP_CY8C4247LQI_BL473_HW1_2_0_BL1_3_0.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)};
+    }
+    /// <summary>
+    /// Chip names in the order of the three-image lists.
+    /// </summary>
+    class FirmwareChipTypes
+    {
+        public static string[] PSOC4_CHIP_TYPES = { "CY8C4127LQI-BL473", "CY8C4127LQI-BL483", "CY8C4247LQI-BL473" };
+    }
 }

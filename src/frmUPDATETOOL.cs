@@ -1124,7 +1124,7 @@ namespace FentaNo
                                             {
                                                 if (BleDongle.WriteCharacteristic(CyEnumDefenitions.CT868BLE_DATA_ARRAY[BleDongle.GetBleHandlerTableIndex(), (int)BleDongle.GetBleBootloaderModeDataIndex()].CHAR,
                                                                                   CyEnumDefenitions.CT868BLE_DATA_ARRAY[BleDongle.GetBleHandlerTableIndex(), (int)BleDongle.GetBleBootloaderModeDataIndex()].FORMAT,
-                                                                                  "1").IsNotOk)
+                                                                                  "1").IsNotOK)
                                                 {
                                                     MessageBox.Show("Something went wrong while putting device into transport state!\r\n\r\nPlease retry...",
                                                                     "Error...",
@@ -1932,12 +1932,12 @@ namespace FentaNo
             string data = null;
             if (BleDongle.WriteCharacteristic(0x2A,
                                               CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
-                                              string.Format(string.Format("{0}", m_BeaconFunctionValue))).IsOk)
+                                              string.Format(string.Format("{0}", m_BeaconFunctionValue))).IsOK)
             {
                 // verify if value have been set ok
                 if (BleDongle.ReadCharacteristic(0x2A,
                                                  CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
-                                                 ref data, ref value).IsOk)
+                                                 ref data, ref value).IsOK)
                 {
                     if ((Convert.ToUInt16(data) & 0x0001) == 0x0001)
                     {

@@ -153,6 +153,30 @@ namespace FentaNo.Properties {
             }
         }
         
+        internal static string CT868BLE_MODEL_NAME {
+            get {
+                return ResourceManager.GetString("CT868BLE_MODEL_NAME", resourceCulture);
+            }
+        }
+        
+        internal static string CTBEACON_MODEL_NAME {
+            get {
+                return ResourceManager.GetString("CTBEACON_MODEL_NAME", resourceCulture);
+            }
+        }
+        
+        internal static string CTDOS_MODEL_NAME {
+            get {
+                return ResourceManager.GetString("CTDOS_MODEL_NAME", resourceCulture);
+            }
+        }
+        
+        internal static string CTDRMNGR_MODEL_NAME {
+            get {
+                return ResourceManager.GetString("CTDRMNGR_MODEL_NAME", resourceCulture);
+            }
+        }
+        
         internal static string CT868BLE_CY8C4127LQI_BL473_HW1_5x_BL1_4_0 {
             get {
                 return ResourceManager.GetString("CT868BLE_CY8C4127LQI_BL473_HW1_5x_BL1_4_0", resourceCulture);
