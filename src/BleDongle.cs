@@ -1477,8 +1477,9 @@ namespace FentaNo
         }
 
         /// <summary>
-        /// Reads every table row for this model and bootloader revision: first the description,
-        /// then the value. The table ends at a row whose SRV is 0. Rows whose handle does not exist
+        /// Reads every entry of the family's table for this model and bootloader revision: first
+        /// the description, then the value. The table ends at its last entry or at an entry whose
+        /// SRV is 0. Entries whose handle does not exist
         /// on the device are skipped. Any other read error stops with a failure. With
         /// filterCounters, UINT32 entries are left out. peerCustomInfo must be non-null, because
         /// Add below is called without a check.
@@ -1490,7 +1491,12 @@ namespace FentaNo
             byte[] tmpByteArray = null;
             int counter = 0;
             #endregion
-            if (CyEnumDefenitions.CT868BLE_MODEL_NAME.Contains(peerConnectionInfo.GenericInfo.ModelNumber)) //#08
+            CyEnumDefenitions.CTxxxxxx_DATA_HANDLE_STRUCT[,] table =
+                CyEnumDefenitions.CT868BLE_MODEL_NAME.Contains(peerConnectionInfo.GenericInfo.ModelNumber) ? CyEnumDefenitions.CT868BLE_DATA_ARRAY :
+                CyEnumDefenitions.CTBEACON_MODEL_NAME.Contains(peerConnectionInfo.GenericInfo.ModelNumber) ? CyEnumDefenitions.CTBEACON_DATA_ARRAY :
+                CyEnumDefenitions.CTDOS_MODEL_NAME.Contains(peerConnectionInfo.GenericInfo.ModelNumber) ? CyEnumDefenitions.CTWUT_DATA_ARRAY :
+                CyEnumDefenitions.CTDRMNGR_MODEL_NAME.Contains(peerConnectionInfo.GenericInfo.ModelNumber) ? CyEnumDefenitions.CTDRMNGR_DATA_ARRAY : null;
+            if (table != null) //#08
             {
                 switch (peerConnectionInfo.GenericInfo.BootloaderRevision)
                 {
@@ -1513,30 +1519,32 @@ namespace FentaNo
                     case BL_VERSION_V161:
                     case BL_VERSION_V162:
                     case BL_VERSION_V170:
+                    case BL_VERSION_V201:
+                    case BL_VERSION_V211:
                         if (peerCustomInfo != null) peerCustomInfo.Clear();
                         counter = 0; //#08
-                        while (CyEnumDefenitions.CT868BLE_DATA_ARRAY[GetBleHandlerTableIndex(), counter].SRV != (ushort)0) //#08
+                        while (counter < table.GetLength(1) && GetTableEntry(table, GetBleHandlerTableIndex(), counter).SRV != (ushort)0) //#08
                         {
                             //Read Description for value
                             string descriptorValue = null;//#18
-                            CyApiErr result1 = ReadCharacteristic(CyEnumDefenitions.CT868BLE_DATA_ARRAY[GetBleHandlerTableIndex(), counter].DESC, CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UTF8_STRING, ref descriptorValue, ref tmpByteArray);//#08 #18
+                            CyApiErr result1 = ReadCharacteristic(GetTableEntry(table, GetBleHandlerTableIndex(), counter).DESC, CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UTF8_STRING, ref descriptorValue, ref tmpByteArray);//#08 #18
                             //Read value
                             string customInfoValue = null;//#18
-                            CyApiErr result2 = ReadCharacteristic(CyEnumDefenitions.CT868BLE_DATA_ARRAY[GetBleHandlerTableIndex(), counter].CHAR, CyEnumDefenitions.CT868BLE_DATA_ARRAY[GetBleHandlerTableIndex(), counter].FORMAT, ref customInfoValue, ref tmpByteArray);//#08 #18
+                            CyApiErr result2 = ReadCharacteristic(GetTableEntry(table, GetBleHandlerTableIndex(), counter).CHAR, GetTableEntry(table, GetBleHandlerTableIndex(), counter).FORMAT, ref customInfoValue, ref tmpByteArray);//#08 #18
                             // Save the values if all reads are OK
                             if (result1 == CyApiErr.OK && result2 == CyApiErr.OK)
                             {
                                 if (
-                                    (!filterCounters || CyEnumDefenitions.CT868BLE_DATA_ARRAY[GetBleHandlerTableIndex(), counter].FORMAT != CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT32)
+                                    (!filterCounters || GetTableEntry(table, GetBleHandlerTableIndex(), counter).FORMAT != CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT32)
                                     && customInfoValue != null)
                                 {
                                     peerCustomInfo.Add(new PeerCustomInfo()
                                     {
-                                        Handle = CyEnumDefenitions.CT868BLE_DATA_ARRAY[GetBleHandlerTableIndex(), counter].CHAR,//#08 GetBleHandlerTableIndex()
+                                        Handle = GetTableEntry(table, GetBleHandlerTableIndex(), counter).CHAR,//#08 GetBleHandlerTableIndex()
                                         Description = descriptorValue, //#18
                                         Value = customInfoValue, //#18
-                                        Format = (ushort)CyEnumDefenitions.CT868BLE_DATA_ARRAY[GetBleHandlerTableIndex(), counter].FORMAT,//#08 GetBleHandlerTableIndex()
-                                        Visible = CyEnumDefenitions.CT868BLE_DATA_ARRAY[GetBleHandlerTableIndex(), counter].VISIBLE//#08 GetBleHandlerTableIndex()
+                                        Format = (ushort)GetTableEntry(table, GetBleHandlerTableIndex(), counter).FORMAT,//#08 GetBleHandlerTableIndex()
+                                        Visible = GetTableEntry(table, GetBleHandlerTableIndex(), counter).VISIBLE//#08 GetBleHandlerTableIndex()
                                     });
                                 }
                             } //#18
@@ -1559,6 +1567,17 @@ namespace FentaNo
                 result = new CyApiErr(FentaNo.Properties.Resources.error_NotACompatibleDevice); //#08
             }
             return result;
+        }
+
+        /// <summary>
+        /// Returns a handle-table entry. A row past the table's end falls back to row 0, as unknown
+        /// revisions do, and a column past the row's end to the row's last entry.
+        /// </summary>
+        public static CyEnumDefenitions.CTxxxxxx_DATA_HANDLE_STRUCT GetTableEntry(CyEnumDefenitions.CTxxxxxx_DATA_HANDLE_STRUCT[,] table, int row, int column)
+        {
+            if (row >= table.GetLength(0)) row = 0;
+            if (column >= table.GetLength(1)) column = table.GetLength(1) - 1;
+            return table[row, column];
         }
 
         /// <summary>
@@ -2217,23 +2236,23 @@ namespace FentaNo
                 peerConnectionInfo.GenericInfo.ModelNumber == DEVICE_NAME_INBCNDOS) //#08
             {
                 WriteCharacteristic(
-                    CyEnumDefenitions.CTBEACON_DATA_ARRAY[GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()].CHAR, //11
-                    CyEnumDefenitions.CTBEACON_DATA_ARRAY[GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()].FORMAT,
+                    GetTableEntry(CyEnumDefenitions.CTBEACON_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).CHAR, //11
+                    GetTableEntry(CyEnumDefenitions.CTBEACON_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).FORMAT,
                     @"2", null);
             }
             else if (peerConnectionInfo.GenericInfo.ModelNumber == DEVICE_NAME_INDRCTRL || peerConnectionInfo.GenericInfo.ModelNumber == DEVICE_NAME_CTDRMNGR) //#08
             {
                 WriteCharacteristic(
-                    CyEnumDefenitions.CTDRMNGR_DATA_ARRAY[GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()].CHAR, //11
-                    CyEnumDefenitions.CTDRMNGR_DATA_ARRAY[GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()].FORMAT,
+                    GetTableEntry(CyEnumDefenitions.CTDRMNGR_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).CHAR, //11
+                    GetTableEntry(CyEnumDefenitions.CTDRMNGR_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).FORMAT,
                     @"2", null);
             }
             else if (peerConnectionInfo.GenericInfo.ModelNumber == DEVICE_NAME_CTDOS000) { } //#27 Nothing to do as bootloader is allways set
             else
             {
                 WriteCharacteristic(
-                    CyEnumDefenitions.CT868BLE_DATA_ARRAY[GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()].CHAR, //11
-                    CyEnumDefenitions.CT868BLE_DATA_ARRAY[GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()].FORMAT,
+                    GetTableEntry(CyEnumDefenitions.CT868BLE_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).CHAR, //11
+                    GetTableEntry(CyEnumDefenitions.CT868BLE_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).FORMAT,
                     @"2", null);
             }
 

@@ -1122,8 +1122,8 @@ namespace FentaNo
 
                                             if (checkBox_PutDeviceIntoTransportState.Checked)
                                             {
-                                                if (BleDongle.WriteCharacteristic(CyEnumDefenitions.CT868BLE_DATA_ARRAY[BleDongle.GetBleHandlerTableIndex(), (int)BleDongle.GetBleBootloaderModeDataIndex()].CHAR,
-                                                                                  CyEnumDefenitions.CT868BLE_DATA_ARRAY[BleDongle.GetBleHandlerTableIndex(), (int)BleDongle.GetBleBootloaderModeDataIndex()].FORMAT,
+                                                if (BleDongle.WriteCharacteristic(BleDongle.GetTableEntry(CyEnumDefenitions.CT868BLE_DATA_ARRAY, BleDongle.GetBleHandlerTableIndex(), BleDongle.GetBleBootloaderModeDataIndex()).CHAR,
+                                                                                  BleDongle.GetTableEntry(CyEnumDefenitions.CT868BLE_DATA_ARRAY, BleDongle.GetBleHandlerTableIndex(), BleDongle.GetBleBootloaderModeDataIndex()).FORMAT,
                                                                                   "1").IsNotOK)
                                                 {
                                                     MessageBox.Show("Something went wrong while putting device into transport state!\r\n\r\nPlease retry...",
