@@ -1477,7 +1477,7 @@ namespace FentaNo
                             }
                             break;
                         case "BEACON":
-                            fFoundValsavanBeacon = false;
+                            fFoundValsavanBeacon = m_ConfigureRange;   // beacons only to configure their range
                             break;
                         default:
                             break;
