@@ -10,6 +10,6 @@ gcc -shared -fPIC -o stubs/dongle/ptyserial.so stubs/dongle/ptyserial.c -ldl
 python3 stubs/dongle/serial_dongle.py /dev/ttyUSB0 &
 trap 'kill $!' EXIT
 sleep 1
-run=(env LD_PRELOAD="$PWD/stubs/dongle/ptyserial.so" CYSMART_DEVICES="$PWD/stubs/devices.xml" MONO_IOMAP=all
+run=(env LD_PRELOAD="$PWD/stubs/dongle/ptyserial.so" ALSA_CONFIG_PATH="$PWD/stubs/asound.conf" CYSMART_DEVICES="$PWD/stubs/devices.xml" MONO_IOMAP=all
      mono src/bin/Debug/net48/FentaNo.exe)
 if [ -n "$DISPLAY" ]; then "${run[@]}"; else xvfb-run -a "${run[@]}"; fi

@@ -49,7 +49,7 @@ namespace CySmart.DongleCommunicator.API
         public SimulatedDongle(string devicesFile)
         {
             if (!string.IsNullOrEmpty(devicesFile) && File.Exists(devicesFile))
-                devices.AddRange(XDocument.Load(devicesFile).Root.Elements("device").Select(e => new SimulatedDevice(this, e)));
+                devices.AddRange(XDocument.Load(devicesFile).Root.Elements("device").Select((e, i) => new SimulatedDevice(this, e, i)));
             new Thread(() =>
             {
                 foreach (Action action in events.GetConsumingEnumerable())
@@ -91,7 +91,7 @@ namespace CySmart.DongleCommunicator.API
             Post(() => callback.OnScanStatusChanged(CyScanStatus.CY_SCAN_STATUS_STARTED));
             scanTimer = new Timer(_ =>
             {
-                foreach (SimulatedDevice device in devices.Where(d => d.Advertising))
+                foreach (SimulatedDevice device in devices.Where(d => d.Advertising && d.Pressed(Environment.TickCount / 1000)))
                 {
                     CyScanResult result = new CyScanResult();
                     result.ScanRecords.Add(device.Advertise());
@@ -161,6 +161,8 @@ namespace CySmart.DongleCommunicator.API
         private const byte ERR_LENGTH = 0x03, ERR_DATA = 0x04, ERR_CMD = 0x05, ERR_CHECKSUM = 0x08;
 
         private readonly SimulatedDongle dongle;
+        private readonly int index;
+        private readonly int pressEvery;
         private readonly byte[] advertisement;
         private readonly sbyte rssi;
         private readonly uint passkey;
@@ -177,9 +179,11 @@ namespace CySmart.DongleCommunicator.API
         private bool bootloaderEntered;
         private Timer restartTimer;
 
-        public SimulatedDevice(SimulatedDongle dongle, XElement e)
+        public SimulatedDevice(SimulatedDongle dongle, XElement e, int index)
         {
             this.dongle = dongle;
+            this.index = index;
+            pressEvery = int.Parse(Text(e, "press") ?? "0", CultureInfo.InvariantCulture);
             Address = new CyBleBdAddress(ulong.Parse(Text(e, "address"), NumberStyles.HexNumber), CyBleBdAddressType.CY_ADDRESS_PUBLIC);
             advertisement = Hex(Text(e, "adv"));
             rssi = sbyte.Parse(Text(e, "rssi") ?? "-50", CultureInfo.InvariantCulture);
@@ -221,6 +225,12 @@ namespace CySmart.DongleCommunicator.API
         public bool Advertising { get; private set; }
         public bool InBootloader { get; private set; }
         public SimulatedPeer Connection { get; set; }
+
+        /// <summary>
+        /// A device with a press interval sends its advertisement two seconds in every interval,
+        /// each device two seconds after the one before it; without one it sends all the time.
+        /// </summary>
+        public bool Pressed(int second) => pressEvery == 0 || (second + 2 * index) % pressEvery < 2;
 
         public CyScanRecord Advertise() => new CyScanRecord
         {
@@ -396,6 +406,8 @@ namespace CySmart.DongleCommunicator.API
     internal class SimulatedPeer : ICyBleDevice, ICyGattClient
     {
         private readonly SimulatedDongle dongle;
+        private readonly int index;
+        private readonly int pressEvery;
         private readonly SimulatedDevice device;
         private CyBleDeviceCallback deviceCallback;
         private CyGattClientCallback gattCallback;
