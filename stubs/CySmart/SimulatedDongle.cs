@@ -348,6 +348,7 @@ namespace CySmart.DongleCommunicator.API
                 attributes[0x0212].Value = Encoding.UTF8.GetBytes(fields[2]);
                 attributes[0x0214].Value = Encoding.UTF8.GetBytes(fields[5]);
             }
+            if (bootModeHandle != 0) attributes[bootModeHandle].Value = new byte[] { 0 };  // restarts in normal mode
             InBootloader = false;
             if (Connection != null) DropLink(true);
         }
