@@ -8,7 +8,6 @@ namespace FentaNo
         [STAThread]
         static void Main()
         {
-            Application.EnableVisualStyles();
             Application.Run(new frmUPDATETOOL());
         }
     }
