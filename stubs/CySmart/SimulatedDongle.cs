@@ -3,6 +3,11 @@
 // environment variable CYSMART_DEVICES (XML, see stubs/devices.xml). A peripheral acts as the
 // device's application and, after a boot-mode write of 2 and a link drop, as its bootloader.
 // Callbacks come from a worker thread shortly after the call has returned, as from the dongle.
+// A <device> has: address (hex), rssi, press (seconds between presses; none: always sending),
+// passkey, adv (raw advertising data, hex), name, manufacturer, model, hardware, software,
+// firmware (the bootloader revision), battery, bootmode (boot-mode handle), blchar (bootloader
+// characteristic handle), bootloader="always", silicon (id as in an image header), siliconrev, key
+// (ENTER key, hex); and its settings as <char handle="0x000E" value="03" description="..."/>.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
