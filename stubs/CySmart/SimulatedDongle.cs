@@ -201,6 +201,11 @@ namespace CySmart.DongleCommunicator.API
             string key = Text(e, "key");
             bootloaderKey = string.IsNullOrEmpty(key) ? null : Hex(key);
             Advertising = true;
+            if (bootloaderHandle != 0)
+            {
+                attributes[bootloaderHandle] = new GattAttribute { Value = new byte[0] };
+                attributes[(ushort)(bootloaderHandle + 1)] = new GattAttribute { Value = new byte[2] };  // notifications off
+            }
 
             AddService(0x1800, 0x0200, new[] { (0x2A00, Text(e, "name")) });
             AddService(0x180A, 0x0210, new[] { (0x2A29, Text(e, "manufacturer")), (0x2A24, Text(e, "model")),
@@ -263,9 +268,6 @@ namespace CySmart.DongleCommunicator.API
 
         public GattAttribute Attribute(ushort handle)
         {
-            bool bootloaderAttribute = (InBootloader || bootloaderAlways) && bootloaderHandle != 0 && (handle == bootloaderHandle || handle == bootloaderHandle + 1);
-            if (bootloaderAttribute && !attributes.ContainsKey(handle))
-                attributes[handle] = new GattAttribute { Value = new byte[2] };
             if (!attributes.TryGetValue(handle, out GattAttribute attribute))
                 return null;
             bool inService = Services.Any(s => handle >= s.StartHandle && handle <= s.EndHandle);
