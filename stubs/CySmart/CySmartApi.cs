@@ -47,7 +47,6 @@ namespace CySmart.DongleCommunicator.API
         public bool IsOK { get; }
         public bool IsNotOK => !IsOK;
         public string Message { get; }
-        public override string ToString() => Message;
     }
 
     public class CyDongleInfo
@@ -157,11 +156,9 @@ namespace CySmart.DongleCommunicator.API
         public CyBleBdAddress(ulong address, CyBleBdAddressType addressType)
         {
             Address = address;
-            AddressType = addressType;
         }
 
         public ulong Address { get; }
-        public CyBleBdAddressType AddressType { get; }
     }
 
     public enum CyScanType { CY_SCAN_PASSIVE, CY_SCAN_ACTIVE, GENERIC_SCAN_TYPE }
@@ -192,10 +189,7 @@ namespace CySmart.DongleCommunicator.API
             CyScanInitiatorFilterPolicy filterPolicy, CyDiscoveryType discoveryType, ushort timeout,
             CyScanDuplicateFilterPolicy duplicateFilterPolicy)
         {
-            ScanType = scanType;
         }
-
-        public CyScanType ScanType { get; }
     }
 
     public class CyBleConnectionSettings
