@@ -37,7 +37,9 @@ namespace FentaNo
         public static readonly CTxxxxxx_DATA_HANDLE_STRUCT[,] CTBEACON_DATA_ARRAY =
         {
             { new CTxxxxxx_DATA_HANDLE_STRUCT (0x0017, DATA_FORMAT.FValue, "Read Device Info"),
-              new CTxxxxxx_DATA_HANDLE_STRUCT (0x0019, DATA_FORMAT.FValue, "Read/ Write Battery Type") }
+              new CTxxxxxx_DATA_HANDLE_STRUCT (0x0019, DATA_FORMAT.FValue, "Read/ Write Battery Type"),
+              new CTxxxxxx_DATA_HANDLE_STRUCT (0x002A, DATA_FORMAT.FValue, "Read/ Write RFID Function Mask"),
+              new CTxxxxxx_DATA_HANDLE_STRUCT (0x003F, DATA_FORMAT.FValue, "Read/ Write RFID Range") }
         };
 
         public static List<string> CTDOS_MODEL_NAME = Resources.CTDOS_MODEL_NAME.Split(',').ToList<string>();

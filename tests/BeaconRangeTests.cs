@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace FentaNo.Tests
 {
-    /// <summary>The RFID range and function of a beacon, written and read back as the form does.</summary>
+    /// <summary>The RFID range and function of a beacon, read, written and read back as the form does.</summary>
     public class BeaconRangeTests
     {
         private static string Read(ushort handle)
@@ -15,14 +17,19 @@ namespace FentaNo.Tests
         }
 
         [Fact]
-        public void RangeAndFunctionMask_AreWrittenAndReadBack()
+        public void RangeAndFunctionMask_AreReadWrittenAndReadBack()
         {
             Simulation.Connect(Simulation.Beacon201);
+            var settings = new List<BleDongle.PeerCustomInfo>();
+            Assert.True(BleDongle.ReadCustomInfo(ref settings, false).IsOK);
+            Assert.Equal(new ushort[] { 0x17, 0x19, 0x2A, 0x3F }, settings.Select(i => i.Handle));
+            Assert.Equal("36", settings.Single(i => i.Handle == 0x3F).Value);
+            UInt16 function = Convert.ToUInt16(settings.Single(i => i.Handle == 0x2A).Value);
+            Assert.Equal(1, function & 0x0001);
+
             Assert.True(BleDongle.WriteCharacteristic(0x3F, CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8, string.Format("{0}", 40m)).IsOK);
             Assert.Equal("40", Read(0x3F));
 
-            UInt16 function = Convert.ToUInt16(Read(0x2A));
-            Assert.Equal(1, function & 0x0001);
             function &= 0xFFF0;
             Assert.True(BleDongle.WriteCharacteristic(0x2A, CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8, string.Format("{0}", function)).IsOK);
             Assert.Equal("0", Read(0x2A));

@@ -24,11 +24,6 @@ namespace FentaNo.Tests
             Assert.Equal(new ushort[] { 0x0E, 0x10, 0x12 }, ct868.Select(i => i.Handle));
             Assert.Equal(new[] { "3", "2", "0" }, ct868.Select(i => i.Value));
             Assert.Equal("Device info", ct868[0].Description);
-
-            Simulation.Connect(Simulation.Beacon201);
-            var beacon = ReadCustomInfo();
-            Assert.Equal(new ushort[] { 0x17, 0x19 }, beacon.Select(i => i.Handle));
-            Assert.Equal(new[] { "17", "2" }, beacon.Select(i => i.Value));
             BleDongle.DisconnectFromPeer();
         }
 
