@@ -414,8 +414,6 @@ namespace CySmart.DongleCommunicator.API
     internal class SimulatedPeer : ICyBleDevice, ICyGattClient
     {
         private readonly SimulatedDongle dongle;
-        private readonly int index;
-        private readonly int pressEvery;
         private readonly SimulatedDevice device;
         private CyBleDeviceCallback deviceCallback;
         private CyGattClientCallback gattCallback;
