@@ -418,11 +418,11 @@ namespace FentaNo
 
         /// <summary>
         /// Connects to the peer, pairs, sets the MTU, discovers the custom service and reads the
-        /// generic info. The connect step is retried up to CONNECT_RETRIES times. The progress bar
-        /// counts down one step per failed attempt. QuitNowFlag, checked after each step and set by
-        /// the UI during DoEvents, stops the process. If any step after connecting fails, the peer
-        /// is disconnected and the dongle communicator is reopened, so the next attempt starts
-        /// clean.
+        /// generic info. A failed connect, or a failed step after it, is retried up to
+        /// CONNECT_RETRIES times in all. The progress bar counts down one step per failed connect.
+        /// QuitNowFlag, checked after each step and set by the UI during DoEvents, stops the process.
+        /// If any step after connecting fails, the peer is disconnected and the dongle communicator
+        /// is reopened, so the next attempt starts clean.
         /// </summary>
         public static CyApiErr ConnectPairAndDiscover(UInt64 deviceAddress, ToolStripProgressBar pBar)
         {
@@ -494,6 +494,7 @@ namespace FentaNo
                             // Program is no going to reconnect if the ConnectToPeer fails
                             ConnectToDongle(dongleConnectionInfo.Port, dongleConnectionInfo.Type);
                             //#38 END +++++++++++  
+                            retryCounter--;
                         }
                     }
                 } while (result.IsNotOK && retryCounter > 0);
@@ -959,10 +960,8 @@ namespace FentaNo
 
                                 case CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_INT12:
                                 case CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_INT16:
-                                    // Convert.ToInt16 throws on values above 32767. So a negative
-                                    // INT16 such as {0xFF, 0xFF} = 65535 ends in the swallowed
-                                    // exception rather than -1.
-                                    saveResult = (Convert.ToInt16(readResult.Value[0] +
+                                    // The cast keeps the two's complement: {0xFF, 0xFF} gives -1.
+                                    saveResult = ((Int16)(readResult.Value[0] +
                                         readResult.Value[1] * 256)).ToString(CultureInfo.InvariantCulture);
                                     break;
 
@@ -978,7 +977,8 @@ namespace FentaNo
                                     saveResult = (Convert.ToInt32(
                                         readResult.Value[0] +
                                         readResult.Value[1] * 256 +
-                                        readResult.Value[2] * 65536)
+                                        readResult.Value[2] * 65536 -
+                                        (readResult.Value[2] >= 0x80 ? 16777216 : 0))
                                         ).ToString(CultureInfo.InvariantCulture); //#27
                                     break;
 
@@ -987,7 +987,7 @@ namespace FentaNo
                                         readResult.Value[0] +
                                         readResult.Value[1] * 256 +
                                         readResult.Value[2] * 65536 +
-                                        readResult.Value[3] * 16777216)
+                                        readResult.Value[3] * 16777216L)
                                         ).ToString(CultureInfo.InvariantCulture);//#27
                                     break;
 
@@ -1005,7 +1005,7 @@ namespace FentaNo
                                         readResult.Value[0] +
                                         readResult.Value[1] * 256 +
                                         readResult.Value[2] * 65536 +
-                                        readResult.Value[3] * 16777216 +
+                                        readResult.Value[3] * 16777216L +
                                         readResult.Value[4] * 4294967296 +
                                         readResult.Value[5] * 1099511627776)
                                         ).ToString(CultureInfo.InvariantCulture);//#27
@@ -1016,18 +1016,19 @@ namespace FentaNo
                                         readResult.Value[0] +
                                         readResult.Value[1] * 256 +
                                         readResult.Value[2] * 65536 +
-                                        readResult.Value[3] * 16777216 +
+                                        readResult.Value[3] * 16777216L +
                                         readResult.Value[4] * 4294967296 +
-                                        readResult.Value[5] * 1099511627776)
+                                        readResult.Value[5] * 1099511627776 -
+                                        (readResult.Value[5] >= 0x80 ? 281474976710656 : 0))
                                         ).ToString(CultureInfo.InvariantCulture); //#27
                                     break;
 
                                 case CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT64:
-                                    saveResult = (Convert.ToUInt64(
+                                    saveResult = ((UInt64)(
                                         readResult.Value[0] +
                                         readResult.Value[1] * 256 +
                                         readResult.Value[2] * 65536 +
-                                        readResult.Value[3] * 16777216 +
+                                        readResult.Value[3] * 16777216L +
                                         readResult.Value[4] * 4294967296 +
                                         readResult.Value[5] * 1099511627776 +
                                         readResult.Value[6] * 281474976710656 +
@@ -1040,7 +1041,7 @@ namespace FentaNo
                                         readResult.Value[0] +
                                         readResult.Value[1] * 256 +
                                         readResult.Value[2] * 65536 +
-                                        readResult.Value[3] * 16777216 +
+                                        readResult.Value[3] * 16777216L +
                                         readResult.Value[4] * 4294967296 +
                                         readResult.Value[5] * 1099511627776 +
                                         readResult.Value[6] * 281474976710656 +
@@ -1932,7 +1933,7 @@ namespace FentaNo
             {
                 int index = 0, length = 1;
                 // DATA to FlashData record
-                if (record.Substring(index, length) == ":")
+                if (!string.IsNullOrEmpty(record) && record.Substring(index, length) == ":")
                 {
                     FlashDataRecord flashDataRecord = new FlashDataRecord();
                     index += length; length = 2; flashDataRecord.ArrayId = Convert.ToByte(record.Substring(index, length), 16);
@@ -2028,10 +2029,9 @@ namespace FentaNo
                 {
                     StreamReader sr = new StreamReader(openFileDialog.FileName);
                     fileHeader.Add(sr.ReadLine());
-                    // The first line is the header. The remaining lines are split on CR after LF
-                    // is removed, so both CRLF and CR line endings work, and a trailing newline
-                    // leaves one empty last record.
-                    fileContents = sr.ReadToEnd().Replace("\n", string.Empty).Split('\r');
+                    // The first line is the header. The remaining lines are split on CRLF, CR or
+                    // LF, and a trailing newline leaves one empty last record.
+                    fileContents = sr.ReadToEnd().Replace("\r\n", "\n").Split('\r', '\n');
                     fileStreams.Add(fileContents);
                     sr.Close(); sr.Dispose(); //#18
                 }
@@ -2274,6 +2274,7 @@ namespace FentaNo
             if (ConnectPairAndDiscover(deviceAddress, null).IsOK)
             {
                 byte[] sendArray = null;
+                result = new CyApiErr("Bootloader service not found...");
                 foreach (CyGattService gattService in peerConnectionInfo.PrimaryServices) //#18
                 {
                     String UUIDtext = ""; //#18
@@ -2285,9 +2286,9 @@ namespace FentaNo
                         #region Set Notification Descriptor
                         // Notifications must be enabled on the CCCD first. Without them
                         // BootloaderCommand would never see a reply and would time out. If this
-                        // fails, the loop ends with result still OK.
-                        if (!WriteDescriptor(GetBleBootloaderDescHandler(),
-                            CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_BYTE_ARRAY, null, BitConverter.GetBytes(ENABLE_NOTIFICATION)).IsOK) break;//#18
+                        // fails, the loop ends with its failure.
+                        if (!(result = WriteDescriptor(GetBleBootloaderDescHandler(),
+                            CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_BYTE_ARRAY, null, BitConverter.GetBytes(ENABLE_NOTIFICATION))).IsOK) break;//#18
                         #endregion
                         // Step 4 Putting device in bootloader mode
                         if (toolStripLabel != null) toolStripLabel.Text = FentaNo.Properties.Resources.status_Programming;

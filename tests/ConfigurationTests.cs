@@ -36,6 +36,25 @@ namespace FentaNo.Tests
         }
 
         [Fact]
+        public void ReadCharacteristic_DecodesNegativeAndFullWidthNumbers()
+        {
+            Simulation.Connect(Simulation.Beacon201);
+            string Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES format)
+            {
+                string value = null;
+                byte[] bytes = null;
+                Assert.True(BleDongle.ReadCharacteristic(0x0050, format, ref value, ref bytes).IsOK);
+                return value;
+            }
+            Assert.Equal("-2", Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_INT16));
+            Assert.Equal("-2", Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_INT24));
+            Assert.Equal("4294967294", Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT32));
+            Assert.Equal("-2", Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_INT48));
+            Assert.Equal("18446744073709551614", Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT64));
+            BleDongle.DisconnectFromPeer();
+        }
+
+        [Fact]
         public void ConfigurationReadFromOneDevice_IsWrittenToAnotherAndReadBack()
         {
             var dataSet = new DataSet1();

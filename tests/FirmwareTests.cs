@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 
@@ -40,6 +41,7 @@ namespace FentaNo.Tests
             Assert.Equal("1.6.1", info.BootloaderRevision);
             Assert.Equal("6.1.60", info.FirmwareRevision);
             Assert.Equal("Valsavan", info.Manufacturer);
+            Assert.Equal("CT868BLE", BleDongle.ReadFirmwareInfo(FirmwareCT868BLE.CT868BLE_V161_latest_data[0].Concat(new[] { "" }).ToArray()).Model);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -8,11 +9,11 @@ namespace FentaNo.Tests
     /// <summary>Over-the-air update with the built-in images against the simulated bootloader.</summary>
     public class FirmwareUpdateTests
     {
-        private static string Update(ulong address, List<string[]> image, string model)
+        private static string Update(ulong address, List<string[]> image, string model, OpenFileDialog file = null)
         {
             Simulation.Connect(address);
             using (var form = new Form())
-                Assert.True(BleDongle.UpdateFirmware(address, null, image, model, null, null, form).IsOK);
+                Assert.True(BleDongle.UpdateFirmware(address, file, image, model, null, null, form).IsOK);
             Assert.True(BleDongle.ConnectPairAndDiscover(address, null).IsOK);
             BleDongle.DisconnectFromPeer();
             return BleDongle.peerConnectionInfo.GenericInfo.FirmwareRevision;
@@ -28,6 +29,17 @@ namespace FentaNo.Tests
         public void Update_AtAnOldRevisionUsesTheLastBootModeEntryOfTheRow()
         {
             Assert.Equal(FirmwareCT868BLE.CT868BLE_V105_latest_version, Update(Simulation.Ct868Ble105, FirmwareCT868BLE.CT868BLE_V105_latest_data, "CT868BLE"));
+        }
+
+        [Fact]
+        public void Update_FromAFileWithLfLineEndingsProgramsEveryRecord()
+        {
+            string[] image = FirmwareCT868BLE.CT868BLE_V161_latest_data[0];
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, image[0] + "\n:000002000100FD\n" + string.Join("\n", image.Skip(1)) + "\n");
+            using (var file = new OpenFileDialog { FileName = path })
+                Assert.Equal(FirmwareCT868BLE.CT868BLE_V161_latest_version, Update(Simulation.Ct868Ble161Old, null, "CT868BLE", file));
+            File.Delete(path);
         }
 
         [Fact]

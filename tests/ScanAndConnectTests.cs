@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using CySmart.DongleCommunicator.API;
 using Xunit;
 
@@ -58,6 +59,16 @@ namespace FentaNo.Tests
             Assert.Contains("AUTHENTICATION_FAILED", result.Message);
             BleDongle.peerConnectionInfo.Paired = true;
             BleDongle.DisconnectFromPeer();
+        }
+
+        [Fact]
+        public void ConnectToADeviceThatRefusesPairing_GivesUpAfterItsRetries()
+        {
+            Simulation.OpenDongle();
+            var connect = Task.Run(() => BleDongle.ConnectPairAndDiscover(Simulation.RefusesPairing, null));
+            Assert.True(connect.Wait(TimeSpan.FromSeconds(60)));
+            Assert.True(connect.Result.IsNotOK);
+            Assert.Null(BleDongle.peerConnectionInfo.DeviceHandle);
         }
 
         [Fact]

@@ -13,7 +13,7 @@ namespace FentaNo.Tests
     internal static class Simulation
     {
         public const ulong Ct868Ble161Old = 0x00A050000001, Ct868Ble161Current = 0x00A050000002,
-                           Ct868Ble105 = 0x00A050000003, Beacon201 = 0x00A050000004;
+                           Ct868Ble105 = 0x00A050000003, Beacon201 = 0x00A050000004, RefusesPairing = 0x00A050000005;
 
         public static void OpenDongle()
         {

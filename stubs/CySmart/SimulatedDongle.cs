@@ -4,8 +4,8 @@
 // device's application and, after a boot-mode write of 2 and a link drop, as its bootloader.
 // Callbacks come from a worker thread shortly after the call has returned, as from the dongle.
 // A <device> has: address (hex), rssi, press (seconds between presses; none: always sending),
-// passkey, adv (raw advertising data, hex), name, manufacturer, model, hardware, software,
-// firmware (the bootloader revision), battery, bootmode (boot-mode handle), blchar (bootloader
+// passkey, pairing="refused" (fails pairing at every level), adv (raw advertising data, hex),
+// name, manufacturer, model, hardware, software, firmware (the bootloader revision), battery, bootmode (boot-mode handle), blchar (bootloader
 // characteristic handle), bootloader="always", silicon (id as in an image header), siliconrev, key
 // (ENTER key, hex); and its settings as <char handle="0x000E" value="03" description="..."/>.
 using System;
@@ -171,6 +171,7 @@ namespace CySmart.DongleCommunicator.API
         private readonly byte[] advertisement;
         private readonly sbyte rssi;
         private readonly uint passkey;
+        private readonly bool refusesPairing;
         private readonly ushort bootModeHandle;
         private readonly ushort bootloaderHandle;
         private readonly bool bootloaderAlways;
@@ -193,6 +194,7 @@ namespace CySmart.DongleCommunicator.API
             advertisement = Hex(Text(e, "adv"));
             rssi = sbyte.Parse(Text(e, "rssi") ?? "-50", CultureInfo.InvariantCulture);
             passkey = uint.Parse(Text(e, "passkey") ?? "0", CultureInfo.InvariantCulture);
+            refusesPairing = Text(e, "pairing") == "refused";
             bootModeHandle = Handle(Text(e, "bootmode"));
             bootloaderHandle = Handle(Text(e, "blchar"));
             bootloaderAlways = Text(e, "bootloader") == "always";
@@ -275,7 +277,7 @@ namespace CySmart.DongleCommunicator.API
         }
 
         public bool CheckPasskey(CyPairSettings settings, uint answer) =>
-            settings.SecurityLevel != CySecurityLevel.CY_SEC_MODE_1_LEVEL_3 || answer == passkey;
+            !refusesPairing && (settings.SecurityLevel != CySecurityLevel.CY_SEC_MODE_1_LEVEL_3 || answer == passkey);
 
         /// <summary>Keeps a written value and acts on the boot-mode and bootloader handles.</summary>
         public void Written(ushort handle, byte[] value, CyGattClientCallback callback)
@@ -454,7 +456,8 @@ namespace CySmart.DongleCommunicator.API
             pairSettings = settings;
             if (settings.SecurityLevel == CySecurityLevel.CY_SEC_MODE_1_LEVEL_3)
                 return Answer(() => deviceCallback?.OnPasskeyEntryRequest(new CyPasskeyEntryResponse()));
-            return Answer(() => deviceCallback?.OnPairingCompleted(CyStatus.CY_STATUS_SUCCESS));
+            bool accepted = device.CheckPasskey(settings, 0);
+            return Answer(() => deviceCallback?.OnPairingCompleted(accepted ? CyStatus.CY_STATUS_SUCCESS : CyStatus.CY_STATUS_ERROR_AUTHENTICATION_FAILED));
         }
 
         public CyApiErr SendPasskeyResponse(CyPasskeyEntryResponse response)
