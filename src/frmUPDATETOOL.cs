@@ -102,7 +102,7 @@ namespace FentaNo
             AutoUpdater.LetUserSelectRemindLater = false;
             AutoUpdater.RemindLaterTimeSpan = RemindLaterFormat.Minutes;
             AutoUpdater.RemindLaterAt = 1;
-            AutoUpdater.Start("http://updates.example/files/CT868BLEUpdateTool_UpdateInfo.xml");
+            AutoUpdater.Start("https://updates.example/files/CT868BLEUpdateTool_UpdateInfo.xml");
 
             BleDongle.dongleConnectionInfo.bleScannerCb = null;          // Address of scan callback object
             BleDongle.dongleConnectionInfo.bleManagerCb = null;          // Address of manager callback object
@@ -1104,6 +1104,8 @@ namespace FentaNo
                                                                     }
                                                                 }
                                                             }
+                                                            else
+                                                                result = false;
                                                         }
                                                     }
                                                     if (result)
@@ -1137,6 +1139,8 @@ namespace FentaNo
                                         PlaySound(Resources.Windows_Hardware_Remove);
                                         m_ProcessStateNew = m_ConfigureRange ? PROCESS_STATES.CONFIGURE : PROCESS_STATES.SCAN;
                                     }
+                                    else
+                                        m_ProcessStateNew = m_ConfigureRange ? PROCESS_STATES.CONFIGURE : PROCESS_STATES.SCAN;
                                 }
                             }
                         }
@@ -1160,7 +1164,7 @@ namespace FentaNo
                         {
                             if (--m_DeviceDelayList[inx].DelayTime <= 0)
                             {
-                                m_DeviceDelayList.RemoveAt(inx);
+                                m_DeviceDelayList.RemoveAt(inx--);
                             }
                         }
                         if (m_DeviceDelayList.Count == 0)
@@ -1573,11 +1577,12 @@ namespace FentaNo
                     }
                     m_StorageLocation = Path.GetDirectoryName(openConfigurationFileDialog.FileName);
                     SetWindowHeight();
+                    textBox_ConfigFileRevision.Text = dataSet_frmUPDATETOOL.tbl_CurrentDeviceConfiguration[0].Version;
                 }
-                textBox_ConfigFileRevision.Text = dataSet_frmUPDATETOOL.tbl_CurrentDeviceConfiguration[0].Version;
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                MessageBox.Show(exception.Message, exception.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             timer1.Enabled = true;
         }
@@ -1595,8 +1600,9 @@ namespace FentaNo
                     m_StorageLocation = Path.GetDirectoryName(saveConfigurationFileDialog.FileName);
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                MessageBox.Show(exception.Message, exception.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             timer1.Enabled = true;
         }
@@ -1703,7 +1709,7 @@ namespace FentaNo
                 AddedAutoupdateHandler = true;
                 AutoUpdater.CheckForUpdateEvent += AutoUpdaterOnCheckForUpdateEvent;
             }
-            AutoUpdater.Start("http://updates.example/files/CT868BLEUpdateTool_UpdateInfo.xml");
+            AutoUpdater.Start("https://updates.example/files/CT868BLEUpdateTool_UpdateInfo.xml");
         }
 
         private void AutoUpdaterOnCheckForUpdateEvent(UpdateInfoEventArgs args)
@@ -1921,7 +1927,7 @@ namespace FentaNo
         {
             if ((m_BeaconFunctionValue & 0x0001) == 0x0001)
             {
-                m_BeaconFunctionValue &= 0xFFF0;
+                m_BeaconFunctionValue &= 0xFFFE;
             }
             else
             {

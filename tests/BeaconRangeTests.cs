@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace FentaNo.Tests
@@ -30,9 +31,23 @@ namespace FentaNo.Tests
             Assert.True(BleDongle.WriteCharacteristic(0x3F, CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8, string.Format("{0}", 40m)).IsOK);
             Assert.Equal("40", Read(0x3F));
 
-            function &= 0xFFF0;
+            function &= 0xFFFE;
             Assert.True(BleDongle.WriteCharacteristic(0x2A, CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8, string.Format("{0}", function)).IsOK);
             Assert.Equal("0", Read(0x2A));
+            BleDongle.DisconnectFromPeer();
+        }
+
+        [Fact]
+        public void ToggleRFID_ChangesOnlyTheRfidBitOfTheMask()
+        {
+            Simulation.Connect(Simulation.Beacon201);
+            Assert.True(BleDongle.WriteCharacteristic(0x2A, CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8, "11").IsOK);
+            using (var form = new frmUPDATETOOL())
+            {
+                typeof(frmUPDATETOOL).GetField("m_BeaconFunctionValue", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, (UInt16)11);
+                typeof(frmUPDATETOOL).GetMethod("button_ToggleRFID_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+            Assert.Equal("10", Read(0x2A));
             BleDongle.DisconnectFromPeer();
         }
     }
