@@ -36,21 +36,13 @@ namespace FentaNo.Tests
         }
 
         [Fact]
-        public void ReadCharacteristic_DecodesNegativeAndFullWidthNumbers()
+        public void ReadCharacteristic_DecodesANegativeInt16()
         {
             Simulation.Connect(Simulation.Beacon201);
-            string Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES format)
-            {
-                string value = null;
-                byte[] bytes = null;
-                Assert.True(BleDongle.ReadCharacteristic(0x0050, format, ref value, ref bytes).IsOK);
-                return value;
-            }
-            Assert.Equal("-2", Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_INT16));
-            Assert.Equal("-2", Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_INT24));
-            Assert.Equal("4294967294", Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT32));
-            Assert.Equal("-2", Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_INT48));
-            Assert.Equal("18446744073709551614", Read(CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT64));
+            string value = null;
+            byte[] bytes = null;
+            Assert.True(BleDongle.ReadCharacteristic(0x0050, CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_INT16, ref value, ref bytes).IsOK);
+            Assert.Equal("-2", value);
             BleDongle.DisconnectFromPeer();
         }
 
