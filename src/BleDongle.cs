@@ -575,7 +575,7 @@ namespace FentaNo
                 result = dongleConnectionInfo.dongleCommunicator.BleMgr.Connect(new CyConnectInfo(peerConnectionInfo.DeviceAddress, connectionSettings));
                 if (result.IsOK)
                 {
-                    if (!sync.WaitOne((int)CONNECT_TIMEOUT))
+                    if (!sync.WaitOne(CONNECT_TIMEOUT))
                     {
                         result = new CyApiErr(Properties.Resources.error_TimeoutOccurred);
                         // Got a timeout cancel the connection
@@ -585,7 +585,7 @@ namespace FentaNo
                             sync2.Set();
                         };
                         dongleConnectionInfo.dongleCommunicator.BleMgr.CancelConnection(peerConnectionInfo.DeviceAddress);
-                        sync2.WaitOne((int)CONNECT_TIMEOUT);
+                        sync2.WaitOne(CONNECT_TIMEOUT);
                     }
                     if (result.IsOK)
                     {
@@ -637,7 +637,7 @@ namespace FentaNo
                 if (result.IsOK)
                 {
                     // Wait for result of Disconnect
-                    if (!sync.WaitOne((int)DISCONNECT_TIMEOUT))
+                    if (!sync.WaitOne(DISCONNECT_TIMEOUT))
                         result = new CyApiErr(Properties.Resources.error_TimeoutOccurred);
                 }
                 // Reinitialize connection info
@@ -672,7 +672,7 @@ namespace FentaNo
                 if (result.IsOK)
                 {
                     // Wait for result of Pairing
-                    if (!sync.WaitOne((int)DISCONNECT_TIMEOUT)) //#26
+                    if (!sync.WaitOne(DISCONNECT_TIMEOUT)) //#26
                         result = new CyApiErr(Properties.Resources.error_TimeoutOccurred);
                     // A peer that answers AUTH_PAIRING_NOT_SUPPORTED is treated as paired. The
                     // GATT steps that follow are gated only on the Paired flag.
@@ -723,7 +723,7 @@ namespace FentaNo
                 if (result.IsOK)
                 {
                     // Wait for result of Discover
-                    if (!sync.WaitOne((int)DISCONNECT_TIMEOUT)) //#26
+                    if (!sync.WaitOne(DISCONNECT_TIMEOUT)) //#26
                         result = new CyApiErr(Properties.Resources.error_TimeoutOccurred);
                     if (result.IsOK)
                         peerConnectionInfo.PrimaryServices = saveResult; //#00
@@ -770,7 +770,7 @@ namespace FentaNo
                     if (result.IsOK)
                     {
                         // Wait for result of Discover
-                        if (!sync.WaitOne((int)DISCONNECT_TIMEOUT)) //#26
+                        if (!sync.WaitOne(DISCONNECT_TIMEOUT)) //#26
                             result = new CyApiErr(Properties.Resources.error_TimeoutOccurred);
                         if (result.IsOK)
                             peerConnectionInfo.CustomCharacteristicsInfo = saveResult; //#00
@@ -814,7 +814,7 @@ namespace FentaNo
                     if (result.IsOK)
                     {
                         // Wait for result of Discover
-                        if (!sync.WaitOne((int)DISCONNECT_TIMEOUT)) //#26
+                        if (!sync.WaitOne(DISCONNECT_TIMEOUT)) //#26
                             result = new CyApiErr(FentaNo.Properties.Resources.error_TimeoutOccurred);
                         if (result.IsOK)
                             peerConnectionInfo.CustomDescriptorsInfo = saveResult; //#00
@@ -848,7 +848,7 @@ namespace FentaNo
                 result = peerConnectionInfo.DeviceHandle.GattClient.ExchangeMtu(new CyGattExchangeMtuInfo(BOOTLOADER_REQUISTED_GAT_MTU_SIZE));
                 if (result.IsOK)
                 {
-                    if (!sync.WaitOne((int)DISCONNECT_TIMEOUT))
+                    if (!sync.WaitOne(DISCONNECT_TIMEOUT))
                         result = new CyApiErr(FentaNo.Properties.Resources.error_TimeoutOccurred);
                 }
             }
@@ -894,7 +894,7 @@ namespace FentaNo
                 if (result.IsOK)
                 {
                     // Wait for value
-                    if (!sync.WaitOne((int)DISCONNECT_TIMEOUT)) //#26
+                    if (!sync.WaitOne(DISCONNECT_TIMEOUT)) //#26
                         result = new CyApiErr(Properties.Resources.error_TimeoutOccurred);
                     if (result.IsOK)
                     {
@@ -942,11 +942,11 @@ namespace FentaNo
                                 case CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT2:
                                 case CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT4:
                                 case CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8:
-                                    saveResult = (Convert.ToByte(readResult.Value[0])).ToString(CultureInfo.InvariantCulture); //#18
+                                    saveResult = readResult.Value[0].ToString(CultureInfo.InvariantCulture); //#18
                                     break;
 
                                 case CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_INT8:
-                                    saveResult = ((sbyte)(Convert.ToByte(readResult.Value[0]))).ToString(CultureInfo.InvariantCulture); //#18
+                                    saveResult = ((sbyte)readResult.Value[0]).ToString(CultureInfo.InvariantCulture); //#18
                                     break;
 
                                 case CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT12:
@@ -1117,7 +1117,7 @@ namespace FentaNo
                 if (result.IsOK)//#26
                 {
                     // Wait for value
-                    if (!sync.WaitOne((int)DISCONNECT_TIMEOUT)) result = new CyApiErr(FentaNo.Properties.Resources.error_TimeoutOccurred); //#26
+                    if (!sync.WaitOne(DISCONNECT_TIMEOUT)) result = new CyApiErr(FentaNo.Properties.Resources.error_TimeoutOccurred); //#26
                     else if (result.IsNotOK)//#26
                     {
                         // Reset clears any signal left over, so the retry waits for its own
@@ -1125,7 +1125,7 @@ namespace FentaNo
                         sync.Reset();//#26
                         result = peerConnectionInfo.DeviceHandle.GattClient.ReadCharacteristic(new CyGattReadInfo(handle)); //#00
                         if (result.IsOK)//#26
-                            if (!sync.WaitOne((int)DISCONNECT_TIMEOUT)) result = new CyApiErr(FentaNo.Properties.Resources.error_TimeoutOccurred); //#26
+                            if (!sync.WaitOne(DISCONNECT_TIMEOUT)) result = new CyApiErr(FentaNo.Properties.Resources.error_TimeoutOccurred); //#26
                     }
                     if (result.IsOK)
                     {
@@ -1285,7 +1285,7 @@ namespace FentaNo
 
                 if (result.IsOK)
                 {
-                    if (!sync.WaitOne((int)DISCONNECT_TIMEOUT)) result = new CyApiErr(FentaNo.Properties.Resources.error_TimeoutOccurred); //#26
+                    if (!sync.WaitOne(DISCONNECT_TIMEOUT)) result = new CyApiErr(FentaNo.Properties.Resources.error_TimeoutOccurred); //#26
                 }
             }
             return result;
@@ -1406,7 +1406,7 @@ namespace FentaNo
                     result = peerConnectionInfo.DeviceHandle.GattClient.WriteDescriptor(new CyGattWriteInfo(handle, sendArray)); //#00
                 if (result.IsOK)
                 {
-                    if (!sync.WaitOne((int)DISCONNECT_TIMEOUT)) result = new CyApiErr(FentaNo.Properties.Resources.error_TimeoutOccurred); //#26
+                    if (!sync.WaitOne(DISCONNECT_TIMEOUT)) result = new CyApiErr(FentaNo.Properties.Resources.error_TimeoutOccurred); //#26
                 }
             }
             return result;
@@ -1524,7 +1524,7 @@ namespace FentaNo
                     case BL_VERSION_V211:
                         if (peerCustomInfo != null) peerCustomInfo.Clear();
                         counter = 0; //#08
-                        while (counter < table.GetLength(1) && GetTableEntry(table, GetBleHandlerTableIndex(), counter).SRV != (ushort)0) //#08
+                        while (counter < table.GetLength(1) && GetTableEntry(table, GetBleHandlerTableIndex(), counter).SRV != 0) //#08
                         {
                             //Read Description for value
                             string descriptorValue = null;//#18

@@ -1938,7 +1938,7 @@ namespace FentaNo
             string data = null;
             if (BleDongle.WriteCharacteristic(0x2A,
                                               CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
-                                              string.Format(string.Format("{0}", m_BeaconFunctionValue))).IsOK)
+                                              string.Format("{0}", m_BeaconFunctionValue)).IsOK)
             {
                 // verify if value have been set ok
                 if (BleDongle.ReadCharacteristic(0x2A,
@@ -1962,7 +1962,7 @@ namespace FentaNo
 
             BleDongle.WriteCharacteristic(0x3F,
                                           CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
-                                          string.Format(string.Format("{0}", numericUpDown_RFIDRange.Value)));
+                                          string.Format("{0}", numericUpDown_RFIDRange.Value));
         }
 
         private void radioButton_Beacons_CheckedChanged(object sender, EventArgs e)
