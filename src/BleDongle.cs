@@ -2238,14 +2238,14 @@ namespace FentaNo
                 WriteCharacteristic(
                     GetTableEntry(CyEnumDefenitions.CTBEACON_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).CHAR, //11
                     GetTableEntry(CyEnumDefenitions.CTBEACON_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).FORMAT,
-                    @"2", null);
+                    CyEnumDefenitions.BLE_BOOTMODE_FIRMWARE, null);
             }
             else if (peerConnectionInfo.GenericInfo.ModelNumber == DEVICE_NAME_INDRCTRL || peerConnectionInfo.GenericInfo.ModelNumber == DEVICE_NAME_CTDRMNGR) //#08
             {
                 WriteCharacteristic(
                     GetTableEntry(CyEnumDefenitions.CTDRMNGR_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).CHAR, //11
                     GetTableEntry(CyEnumDefenitions.CTDRMNGR_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).FORMAT,
-                    @"2", null);
+                    CyEnumDefenitions.BLE_BOOTMODE_FIRMWARE, null);
             }
             else if (peerConnectionInfo.GenericInfo.ModelNumber == DEVICE_NAME_CTDOS000) { } //#27 Nothing to do as bootloader is allways set
             else
@@ -2253,7 +2253,7 @@ namespace FentaNo
                 WriteCharacteristic(
                     GetTableEntry(CyEnumDefenitions.CT868BLE_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).CHAR, //11
                     GetTableEntry(CyEnumDefenitions.CT868BLE_DATA_ARRAY, GetBleHandlerTableIndex(), GetBleBootloaderModeDataIndex()).FORMAT,
-                    @"2", null);
+                    CyEnumDefenitions.BLE_BOOTMODE_FIRMWARE, null);
             }
 
             // The link must be dropped so the device can restart. The connect that follows then

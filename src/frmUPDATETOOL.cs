@@ -349,7 +349,7 @@ namespace FentaNo
 
                                                                 foreach (BleDongle.PeerCustomInfo item in BleDongle.peerConnectionInfo.CustomInfo)
                                                                 {
-                                                                    if (item.Handle == 0x3F)        // RFID RANGE
+                                                                    if (item.Handle == (ushort)CyEnumDefenitions.CTBEACON_V201.CTBEACON_RFID_RANGE_CHAR_HANDLE)
                                                                     {
                                                                         // Check RFID range
                                                                         numericUpDown_RFIDRange.Value = Convert.ToInt16(item.Value);
@@ -357,7 +357,7 @@ namespace FentaNo
                                                                         button_DecrementRFIDRange.Enabled = true;
                                                                         button_IncrementRFIDRange.Enabled = true;
                                                                     }
-                                                                    if (item.Handle == 0x2A)        // FUNCTION MASK
+                                                                    if (item.Handle == (ushort)CyEnumDefenitions.CTBEACON_V201.CTBEACON_DEVICE_FUNCTION_SETTINGS_CHAR_HANDLE)
                                                                     {
                                                                         // Check Beacon Function (mask)
                                                                         m_BeaconFunctionValue = Convert.ToUInt16(item.Value);
@@ -367,7 +367,7 @@ namespace FentaNo
                                                                         button_ToggleRFID.ForeColor = Color.White;
                                                                     }
                                                                 }
-                                                                BleDongle.WriteCharacteristic(0x3F,
+                                                                BleDongle.WriteCharacteristic((ushort)CyEnumDefenitions.CTBEACON_V201.CTBEACON_RFID_RANGE_CHAR_HANDLE,
                                                                                               CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
                                                                                               string.Format("{0}", numericUpDown_RFIDRange.Value));
 
@@ -1086,7 +1086,7 @@ namespace FentaNo
                                                         }
 
                                                         UInt16 handle = row.Handle;
-                                                        if((handle != 0) && (row.Format != 8))
+                                                        if((handle != 0) && (row.Format != (ushort)CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT32))
                                                         {
                                                             if (BleDongle.WriteCharacteristic(handle, (CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES)row.Format, row.Value).IsOK)
                                                             {
@@ -1126,7 +1126,7 @@ namespace FentaNo
                                             {
                                                 if (BleDongle.WriteCharacteristic(BleDongle.GetTableEntry(CyEnumDefenitions.CT868BLE_DATA_ARRAY, BleDongle.GetBleHandlerTableIndex(), BleDongle.GetBleBootloaderModeDataIndex()).CHAR,
                                                                                   BleDongle.GetTableEntry(CyEnumDefenitions.CT868BLE_DATA_ARRAY, BleDongle.GetBleHandlerTableIndex(), BleDongle.GetBleBootloaderModeDataIndex()).FORMAT,
-                                                                                  "1").IsNotOK)
+                                                                                  CyEnumDefenitions.BLE_BOOTMODE_TRANSPORT).IsNotOK)
                                                 {
                                                     MessageBox.Show("Something went wrong while putting device into transport state!\r\n\r\nPlease retry...",
                                                                     "Error...",
@@ -1826,12 +1826,12 @@ namespace FentaNo
             {
                 byte[] value = null;
                 string data = null;
-                if (BleDongle.WriteCharacteristic(0x3F,
+                if (BleDongle.WriteCharacteristic((ushort)CyEnumDefenitions.CTBEACON_V201.CTBEACON_RFID_RANGE_CHAR_HANDLE,
                                                   CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
                                                   string.Format("{0}", numericUpDown_RFIDRange.Value)).IsOK)
                 {
                     // verify if value have been set ok
-                    if (BleDongle.ReadCharacteristic(0x3F,
+                    if (BleDongle.ReadCharacteristic((ushort)CyEnumDefenitions.CTBEACON_V201.CTBEACON_RFID_RANGE_CHAR_HANDLE,
                                                      CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
                                                      ref data, ref value).IsOK)
                     {
@@ -1856,7 +1856,7 @@ namespace FentaNo
                             foreach (object item in tbl_CurrentDeviceConfigurationBindingSource.List)
                             {
                                 DataSet1.tbl_CurrentDeviceConfigurationRow row = (DataSet1.tbl_CurrentDeviceConfigurationRow)((DataRowView)item).Row;
-                                if (row.Handle == 0x3F)        // RFID RANGE
+                                if (row.Handle == (ushort)CyEnumDefenitions.CTBEACON_V201.CTBEACON_RFID_RANGE_CHAR_HANDLE)
                                 {
                                     row.Value = data;
                                 }
@@ -1936,12 +1936,12 @@ namespace FentaNo
 
             byte[] value = null;
             string data = null;
-            if (BleDongle.WriteCharacteristic(0x2A,
+            if (BleDongle.WriteCharacteristic((ushort)CyEnumDefenitions.CTBEACON_V201.CTBEACON_DEVICE_FUNCTION_SETTINGS_CHAR_HANDLE,
                                               CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
                                               string.Format("{0}", m_BeaconFunctionValue)).IsOK)
             {
                 // verify if value have been set ok
-                if (BleDongle.ReadCharacteristic(0x2A,
+                if (BleDongle.ReadCharacteristic((ushort)CyEnumDefenitions.CTBEACON_V201.CTBEACON_DEVICE_FUNCTION_SETTINGS_CHAR_HANDLE,
                                                  CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
                                                  ref data, ref value).IsOK)
                 {
@@ -1960,7 +1960,7 @@ namespace FentaNo
                 }
             }
 
-            BleDongle.WriteCharacteristic(0x3F,
+            BleDongle.WriteCharacteristic((ushort)CyEnumDefenitions.CTBEACON_V201.CTBEACON_RFID_RANGE_CHAR_HANDLE,
                                           CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES.CYBLE_CPFD_UINT8,
                                           string.Format("{0}", numericUpDown_RFIDRange.Value));
         }
