@@ -225,17 +225,17 @@ namespace FentaNo
         /// matches wherever the UUID appears, and both sides are upper-cased so the case of the hex
         /// does not matter.
         /// </summary>
-        public static bool DetectIbeacon(string ManfacturerDataSTring)
+        public static bool DetectIbeacon(string manufacturerDataString)
         {
-            return (ManfacturerDataSTring.ToUpper().Contains(BLE_IBEACON_UUID.ToUpper()));
+            return (manufacturerDataString.ToUpper().Contains(BLE_IBEACON_UUID.ToUpper()));
         }
 
         /// <summary>
         /// Same substring test as DetectIbeacon, but against the other UUID.
         /// </summary>
-        public static bool DetectImessage(string ManfacturerDataSTring)
+        public static bool DetectImessage(string manufacturerDataString)
         {
-            return ManfacturerDataSTring.ToUpper().Contains(BLE_IMESSAGE_UUID.ToUpper());
+            return manufacturerDataString.ToUpper().Contains(BLE_IMESSAGE_UUID.ToUpper());
         }
 
         /// <summary>
@@ -255,54 +255,54 @@ namespace FentaNo
         /// </summary>
         public static APPLE_MESSAGE_INFO GetAppleMessageInfo(List<byte> manufacturerDataBytes, ulong addressRaw)
         {
-            var tmp = new APPLE_MESSAGE_INFO();
+            var messageInfo = new APPLE_MESSAGE_INFO();
             //1 byte device type
-            tmp.DeviceTypeNumber = manufacturerDataBytes[20];
-            tmp.DeviceType = GetDeviceType(manufacturerDataBytes[20],false);
+            messageInfo.DeviceTypeNumber = manufacturerDataBytes[20];
+            messageInfo.DeviceType = GetDeviceType(manufacturerDataBytes[20],false);
 
             // Bytes 21 to 23 are combined big-endian into a 24-bit value and compared with the low
             // three bytes of the sender's address. A match means the packet carries only the
             // address, not sensor data.
-            UInt64 message_addrress = (Convert.ToUInt64(manufacturerDataBytes[21]) * 65536) + (Convert.ToUInt64(manufacturerDataBytes[22]) * 256) + Convert.ToUInt64(manufacturerDataBytes[23]);
+            UInt64 messageAddress = (Convert.ToUInt64(manufacturerDataBytes[21]) * 65536) + (Convert.ToUInt64(manufacturerDataBytes[22]) * 256) + Convert.ToUInt64(manufacturerDataBytes[23]);
             // Only the low 24 bits take part in the comparison, the same bytes FormatDeviceCode
             // shows.
             addressRaw &= 0xFFFFFF;
-            if(message_addrress == addressRaw) //5 byte advertising package (temperature & battery)
+            if(messageAddress == addressRaw) //5 byte advertising package (temperature & battery)
             {
-                tmp.DeviceBatteryVoltage = "n.a.";
-                tmp.DeviceTemperature = "n.a.";
-                tmp.MessageStatus.Status = false;
-                tmp.MessageStatus.LowBatt = false;
-                tmp.MessageStatus.Flag1 = false;
-                tmp.MessageStatus.Flag2 = false;
-                tmp.MessageStatus.MessageType = "n.a.";
+                messageInfo.DeviceBatteryVoltage = "n.a.";
+                messageInfo.DeviceTemperature = "n.a.";
+                messageInfo.MessageStatus.Status = false;
+                messageInfo.MessageStatus.LowBatt = false;
+                messageInfo.MessageStatus.Flag1 = false;
+                messageInfo.MessageStatus.Flag2 = false;
+                messageInfo.MessageStatus.MessageType = "n.a.";
             }
             else
             {//7 byte sensor package
                 //2 bytes Status Byte 
                 byte statusByte = manufacturerDataBytes[21];
-                tmp.MessageStatus.Status = (statusByte & 0x80) > 0;
-                tmp.MessageStatus.LowBatt = (statusByte & 0x40) > 0;
-                tmp.MessageStatus.Flag1 = (statusByte & 0x20) > 0;
-                tmp.MessageStatus.Flag2 = (statusByte & 0x10) > 0;
-                tmp.MessageStatus.MessageType = GetMessageType((MESSAGE_TYPES)(statusByte & 0x0F));
+                messageInfo.MessageStatus.Status = (statusByte & 0x80) > 0;
+                messageInfo.MessageStatus.LowBatt = (statusByte & 0x40) > 0;
+                messageInfo.MessageStatus.Flag1 = (statusByte & 0x20) > 0;
+                messageInfo.MessageStatus.Flag2 = (statusByte & 0x10) > 0;
+                messageInfo.MessageStatus.MessageType = GetMessageType((MESSAGE_TYPES)(statusByte & 0x0F));
                 
                 //3 bytes voltage & temp
                 if((manufacturerDataBytes[21] & 0x0F) == 0x05 || (manufacturerDataBytes[21] & 0x0F) == 0x0A)
                 {
-                    tmp.DeviceBatteryVoltage = "n.a.";
-                    tmp.DeviceTemperature = "n.a.";
+                    messageInfo.DeviceBatteryVoltage = "n.a.";
+                    messageInfo.DeviceTemperature = "n.a.";
                 }
                 else
                 {
                     // The voltage is a single byte at 20 mV per count, for example 150 * 20 / 1000
                     // = "3". The temperature is the raw byte as a whole number, so it cannot go
                     // below zero.
-                    tmp.DeviceBatteryVoltage = ((manufacturerDataBytes[22] * 20F) / 1000F).ToString(CultureInfo.InvariantCulture);
-                    tmp.DeviceTemperature = manufacturerDataBytes[23].ToString(CultureInfo.InvariantCulture);
+                    messageInfo.DeviceBatteryVoltage = ((manufacturerDataBytes[22] * 20F) / 1000F).ToString(CultureInfo.InvariantCulture);
+                    messageInfo.DeviceTemperature = manufacturerDataBytes[23].ToString(CultureInfo.InvariantCulture);
                 }
             }
-            return tmp;
+            return messageInfo;
         }
 
         public struct VALSAVAN_MESSAGE_INFO
@@ -334,37 +334,37 @@ namespace FentaNo
         /// </summary>
         public static VALSAVAN_MESSAGE_INFO GetValsavanMessageInfo(List<byte> manufacturerDataBytes)
         {
-            var tmp = new VALSAVAN_MESSAGE_INFO();
+            var messageInfo = new VALSAVAN_MESSAGE_INFO();
             // These defaults are what a caller sees for any field the decoding below does not
             // reach. Status is not set here and keeps its default of false.
-            tmp.DeviceBatteryVoltage = "n.a.";
-            tmp.DeviceTemperature = "n.a.";
-            tmp.DeviceType = "n.a.";
-            tmp.MessageStatus = new VALSAVAN_MESSAGE_STATUS();
-            tmp.MessageStatus.Flag1 = false;
-            tmp.MessageStatus.Flag2 = false;
-            tmp.MessageStatus.LowBatt = false;
-            tmp.MessageStatus.MessageType = "";
+            messageInfo.DeviceBatteryVoltage = "n.a.";
+            messageInfo.DeviceTemperature = "n.a.";
+            messageInfo.DeviceType = "n.a.";
+            messageInfo.MessageStatus = new VALSAVAN_MESSAGE_STATUS();
+            messageInfo.MessageStatus.Flag1 = false;
+            messageInfo.MessageStatus.Flag2 = false;
+            messageInfo.MessageStatus.LowBatt = false;
+            messageInfo.MessageStatus.MessageType = "";
             try
             {
                 //Build Device Info
-                tmp.DeviceTypeNumber = manufacturerDataBytes[6];
+                messageInfo.DeviceTypeNumber = manufacturerDataBytes[6];
 
-                tmp.DeviceType = GetDeviceType(manufacturerDataBytes[6],false);
+                messageInfo.DeviceType = GetDeviceType(manufacturerDataBytes[6],false);
 
                 //Build Change state bits
                 byte changeStateByte = manufacturerDataBytes[5];
-                tmp.MessageStatus.Status = (changeStateByte & 0x80) > 0;
-                tmp.MessageStatus.LowBatt = (changeStateByte & 0x40) > 0;
-                tmp.MessageStatus.Flag1 = (changeStateByte & 0x20) > 0;
-                tmp.MessageStatus.Flag2 = (changeStateByte & 0x10) > 0;
-                tmp.MessageStatus.MessageType = GetMessageType((MESSAGE_TYPES)(changeStateByte & 0x0F));
+                messageInfo.MessageStatus.Status = (changeStateByte & 0x80) > 0;
+                messageInfo.MessageStatus.LowBatt = (changeStateByte & 0x40) > 0;
+                messageInfo.MessageStatus.Flag1 = (changeStateByte & 0x20) > 0;
+                messageInfo.MessageStatus.Flag2 = (changeStateByte & 0x10) > 0;
+                messageInfo.MessageStatus.MessageType = GetMessageType((MESSAGE_TYPES)(changeStateByte & 0x0F));
 
                 //Build batery status
                 if((manufacturerDataBytes[5] & 0x0F) == 0x05 || (manufacturerDataBytes[5] & 0x0F) == 0x0A)
                 {
-                    tmp.DeviceBatteryVoltage = "n.a.";
-                    tmp.DeviceTemperature = "n.a.";
+                    messageInfo.DeviceBatteryVoltage = "n.a.";
+                    messageInfo.DeviceTemperature = "n.a.";
                 }
                 else
                 {
@@ -382,7 +382,7 @@ namespace FentaNo
                     // the comment above spells out how it is built up.
                     bat /= 1280; //divide by Resolution(2^12/Gain(4^0x02)/Samples(80=5x16))
 
-                    tmp.DeviceBatteryVoltage = bat.ToString("0.##", CultureInfo.InvariantCulture);
+                    messageInfo.DeviceBatteryVoltage = bat.ToString("0.##", CultureInfo.InvariantCulture);
 
 
                     msn = manufacturerDataBytes[7] >> 4; //Most Significant Nibble
@@ -397,7 +397,7 @@ namespace FentaNo
                     // not in ADC counts.
                     temp -= 297; //zeropoint +/- 550mV 
 
-                    tmp.DeviceTemperature = temp.ToString("0.##", CultureInfo.InvariantCulture);
+                    messageInfo.DeviceTemperature = temp.ToString("0.##", CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception)
@@ -407,27 +407,27 @@ namespace FentaNo
                 // 150 gives "3". Temperature is byte 4 taken as a whole number.
                 try
                 {
-                    tmp.MessageStatus.MessageType = GetMessageType(MESSAGE_TYPES.MESSAGE_TYPE_HEARTBEAT);
+                    messageInfo.MessageStatus.MessageType = GetMessageType(MESSAGE_TYPES.MESSAGE_TYPE_HEARTBEAT);
                     //Build batery status
-                    tmp.DeviceBatteryVoltage = (manufacturerDataBytes[2] * 0.02F).ToString("0.##", CultureInfo.InvariantCulture);
-                    tmp.DeviceTemperature = manufacturerDataBytes[4].ToString("0.##", CultureInfo.InvariantCulture);
+                    messageInfo.DeviceBatteryVoltage = (manufacturerDataBytes[2] * 0.02F).ToString("0.##", CultureInfo.InvariantCulture);
+                    messageInfo.DeviceTemperature = manufacturerDataBytes[4].ToString("0.##", CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {
                     // If even the short layout fails, every field goes back to the initial
                     // defaults. Device type becomes "n.a." again, even if it was decoded before
                     // the failure.
-                    tmp.DeviceBatteryVoltage = "n.a.";
-                    tmp.DeviceTemperature = "n.a.";
-                    tmp.DeviceType = "n.a.";
-                    tmp.MessageStatus = new VALSAVAN_MESSAGE_STATUS();
-                    tmp.MessageStatus.Flag1 = false;
-                    tmp.MessageStatus.Flag2 = false;
-                    tmp.MessageStatus.LowBatt = false;
-                    tmp.MessageStatus.MessageType = "";
+                    messageInfo.DeviceBatteryVoltage = "n.a.";
+                    messageInfo.DeviceTemperature = "n.a.";
+                    messageInfo.DeviceType = "n.a.";
+                    messageInfo.MessageStatus = new VALSAVAN_MESSAGE_STATUS();
+                    messageInfo.MessageStatus.Flag1 = false;
+                    messageInfo.MessageStatus.Flag2 = false;
+                    messageInfo.MessageStatus.LowBatt = false;
+                    messageInfo.MessageStatus.MessageType = "";
                 }
             }
-            return tmp;
+            return messageInfo;
         }
 
         /// <summary>

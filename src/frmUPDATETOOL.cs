@@ -1065,12 +1065,12 @@ namespace FentaNo
                                                 {
                                                     label_Info.ForeColor = Color.Green;
                                                     label_Info.Text = "Writing configuration to device...";
-                                                    byte[] pummy = null;
+                                                    byte[] readBytes = null;
                                                     bool result = true;
                                                     foreach (object item in tbl_CurrentDeviceConfigurationBindingSource.List)
                                                     {
                                                         DataSet1.tbl_CurrentDeviceConfigurationRow row = (DataSet1.tbl_CurrentDeviceConfigurationRow)((DataRowView)item).Row;
-                                                        string tmp = null;
+                                                        string readValue = null;
 
                                                         // check compatibility between bootloader version and parameter file revision...
                                                         if (BleDongle.peerConnectionInfo.GenericInfo.BootloaderRevision != row.Version)
@@ -1091,12 +1091,12 @@ namespace FentaNo
                                                             if (BleDongle.WriteCharacteristic(handle, (CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES)row.Format, row.Value).IsOK)
                                                             {
                                                                 // verify if value have been put in the device
-                                                                if (BleDongle.ReadCharacteristic(handle, (CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES)row.Format, ref tmp, ref pummy).IsOK)
+                                                                if (BleDongle.ReadCharacteristic(handle, (CyEnumDefenitions.BLE_CHAR_PRESENTATION_FORMAT_DESCRIPTOR_VALUES)row.Format, ref readValue, ref readBytes).IsOK)
                                                                 {
-                                                                    if (row.Value != tmp)
+                                                                    if (row.Value != readValue)
                                                                     {
                                                                         result = false;
-                                                                        MessageBox.Show("Write error...\r\n\r\n" + row.Description + ":\r\n\r\nWritten (" + row.Value + ") <> Read (" + tmp +
+                                                                        MessageBox.Show("Write error...\r\n\r\n" + row.Description + ":\r\n\r\nWritten (" + row.Value + ") <> Read (" + readValue +
                                                                                         ")\r\n\r\n>>> Parameter or Device may be locked! <<<",
                                                                                         Resources.error_FailedDuringWriteAction,
                                                                                         MessageBoxButtons.OK,
